@@ -602,9 +602,9 @@ namespace EnvironmentManager
             chains.Remove(sourceChain);//Removes source chain from the list.
             chains.Remove(_dataSource.FirstOrDefault(c => c.IsUnassigned));//Removes unassigned environments option from the dialog.
 
-            // From a real chain, the dialog needs at least two other chains. From the unassigned
-            // list, one is enough.
-            if (chains.Count <= 1 && !sourceChain.IsUnassigned)
+            // The list holds neither the source chain nor the unassigned list, so any chain left
+            // in it is a target.
+            if (chains.Count == 0)
             {
                 ShowWarningToolTip("There is only one DTAP and nowhere to move", this.buttonMove, 24);
                 return;

@@ -47,6 +47,19 @@ namespace EnvironmentManager.Dtap_compare
             _dropDownShown = false;
         }
 
+        private void LegendDropDownListOnPopupOpened(object sender, System.EventArgs args)
+        {
+            // The list is never narrower than the control; each row needs its image, its text
+            // and a small margin.
+            _mWidest = legendDropDownList.Width;
+            foreach (RadListDataItem item in legendDropDownList.Items)
+            {
+                var dataItem = (DataItem)item.DataBoundItem;
+                _mWidest = System.Math.Max(_mWidest, dataItem.Image.Width + TextRenderer.MeasureText(dataItem.Text, legendDropDownList.Font).Width + 12);
+            }
+            legendDropDownList.DropDownWidth = _mWidest;
+        }
+
         private void LegendDropDownListOnVisualListItemFormatting(object sender, VisualItemFormattingEventArgs args)
         {
             // Visual items are reused while scrolling, so every property is set again on each
