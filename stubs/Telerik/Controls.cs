@@ -79,6 +79,15 @@ namespace Telerik.WinControls.UI
             AutoSize = true;
         }
 
+        /// <summary>
+        /// Never 0x0: under Mono an empty auto-sized label of no size upsets its siblings' z-order.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize)
+        {
+            Size size = base.GetPreferredSize(proposedSize);
+            return new Size(System.Math.Max(size.Width, 1), System.Math.Max(size.Height, 1));
+        }
+
         public void BeginInit()
         {
         }

@@ -343,11 +343,19 @@ namespace Telerik.WinControls.UI
                 {
                     return false;
                 }
-                BeginUpdate();
-                from.Remove(node.DataBoundItem);
-                int index = position == DropPosition.AsChildNode ? to.Count : to.IndexOf(target.DataBoundItem) + offset;
-                to.Insert(Math.Max(0, Math.Min(index, to.Count)), node.DataBoundItem);
-                EndUpdate();
+                // One rebuild after both changes, so the moved item keeps its node.
+                _rebuilding = true;
+                try
+                {
+                    from.Remove(node.DataBoundItem);
+                    int index = position == DropPosition.AsChildNode ? to.Count : to.IndexOf(target.DataBoundItem) + offset;
+                    to.Insert(Math.Max(0, Math.Min(index, to.Count)), node.DataBoundItem);
+                }
+                finally
+                {
+                    _rebuilding = false;
+                }
+                Rebind();
             }
             else
             {
@@ -654,6 +662,8 @@ namespace Telerik.WinControls.UI
                 if (!canceled)
                 {
                     node.Text = text;
+                    SortNodes(node.Parent == null ? _nodes : node.Parent.Nodes);
+                    OnStructureChanged();
                 }
             }
             if (Edited != null)
@@ -675,13 +685,14 @@ namespace Telerik.WinControls.UI
         #region Data binding
 
         /// <summary>
-        /// Rebuilds the nodes from DataSource, at once or at EndUpdate. A node is kept for an item
-        /// that is still there (with its expansion, selection and other settings) and made for a
-        /// new one; NodeDataBound is raised for each, then the siblings are sorted.
+        /// Rebuilds the nodes from DataSource at once, also inside BeginUpdate (MainForm looks a
+        /// newly added item's node up before its EndUpdate); only the redraw waits. A node is kept
+        /// for an item that is still there (with its expansion, selection and other settings) and
+        /// made for a new one; NodeDataBound is raised for each, then the siblings are sorted.
         /// </summary>
         private void Rebind()
         {
-            if (_rebuilding || _updateCount > 0)
+            if (_rebuilding)
             {
                 return;
             }

@@ -65,6 +65,8 @@ namespace EnvironmentManager.Tests
         public static MainForm StartMainForm(Watcher watcher)
         {
             FreshShare();
+            // The program's async handlers resume on the UI thread, as under Application.Run.
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             AMSplashScreen.ShowSplashScreen();
             var form = new MainForm();
             form.Show();
@@ -122,7 +124,7 @@ namespace EnvironmentManager.Tests
         private volatile bool _stop;
         public readonly List<string> Texts = new List<string>();
         public DialogResult Answer = DialogResult.No;
-        public Action<Form> Handler;
+        public Action<Form> Handler { get; set; }
 
         public Watcher()
         {
@@ -155,6 +157,7 @@ namespace EnvironmentManager.Tests
         public void Dispose()
         {
             _stop = true;
+            _thread.Join();
         }
     }
 }

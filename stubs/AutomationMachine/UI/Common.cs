@@ -31,6 +31,8 @@ namespace AutomationMachine.UI.Common
                 graphics.DrawString("Automation Machine\nEnvironment Manager\n\nLoading...", font, Brushes.White, new RectangleF(0, 0, 420, 200), format);
             }
 
+            _closeRequested = false;
+            Created.Reset();
             var thread = new Thread(() =>
             {
                 var form = new Form
