@@ -26,7 +26,6 @@ namespace EnvironmentManager.Tests
         static Harness()
         {
             System.Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(Work, "registry"));
-            System.Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
             System.Environment.SetEnvironmentVariable("POWERSHELL_LOG", Path.Combine(Work, "powershell.log"));
             System.Environment.SetEnvironmentVariable("PATH", Path.GetFullPath(Path.Combine(Output, "../../../../../stubs/bin")) + ":" + System.Environment.GetEnvironmentVariable("PATH"));
         }
@@ -62,9 +61,10 @@ namespace EnvironmentManager.Tests
         }
 
         /// <summary>Starts the main window as Program.Main does, on a fresh share; the licence question is answered No.</summary>
-        public static MainForm StartMainForm(Watcher watcher)
+        public static MainForm StartMainForm(Watcher watcher, Action<string> prepareShare = null)
         {
             FreshShare();
+            if (prepareShare != null) prepareShare(Share);
             // The program's async handlers resume on the UI thread, as under Application.Run.
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             AMSplashScreen.ShowSplashScreen();

@@ -305,5 +305,71 @@ namespace EnvironmentManager.Tests
 
             Assert.Contains("<MediaLocation>/srv/media/new</MediaLocation>", File.ReadAllText(Path.Combine(Harness.Share, "configuration.xml")));
         }
+    
+        [Fact]
+        public void EnvironmentFieldRulesAllowSavingOnlyValidInput()
+        {
+            Form = Harness.StartMainForm(Watcher);
+            Func<string, string, bool> accepts = (box, text) =>
+            {
+                Field<RadTextBox>(box).Text = text;
+                return Field<RadButton>("buttonSaveOk").Enabled;
+            };
+            Select("Test");
+            Click("ButtonEditClick");
+            Assert.True(accepts("textBoxEnvName", "test"));
+            Assert.False(accepts("textBoxEnvName", "Development"));
+            Assert.True(accepts("textBoxPrefix", "tst"));
+            Assert.False(accepts("textBoxPrefix", "DEV"));
+
+            Click("buttonCancel_Click");
+            Click("ButtonCreateEnvironmentClick");
+            Assert.False(accepts("textBoxEnvName", " "));
+            Assert.False(accepts("textBoxEnvName", " test "));
+            Assert.True(accepts("textBoxEnvName", "New"));
+            Assert.False(accepts("textBoxPrefix", "tst"));
+            Assert.False(accepts("textBoxPrefix", "N.1"));
+            Assert.True(accepts("textBoxPrefix", "N_1-x"));
+            Assert.False(accepts("textBoxLogin", "user"));
+            Assert.True(accepts("textBoxLogin", "DOMAIN\\user"));
+        }
+
+        [Fact]
+        public void UnassignedListSkipsReservedIdsAndGoesWhenEmpty()
+        {
+            Form = Harness.StartMainForm(Watcher, share =>
+            {
+                var file = Path.Combine(share, "environments.xml");
+                File.WriteAllText(file, File.ReadAllText(file).Replace("<DtapChain ", "<Environment Id=\"00000000-0000-0000-0000-000000000001\" Name=\"Reserved\" Prefix=\"RES\" Description=\"\" Type=\"Testing\" Version=\"5.2.0\" />\n  <DtapChain "));
+            });
+            Assert.Equal(new[] { "Sandbox" }, Node("Unassigned environments").Nodes.Select(n => n.Text));
+
+            Click("ButtonCreateDtapChainClick");
+            Tree.EndEdit();
+            Harness.Pump();
+            Watcher.Handler = dialog => Find<RadButton>(dialog, "buttonOk").PerformClick();
+            Select("Sandbox");
+            Click("ButtonMoveClick");
+
+            Assert.Null(Node("Unassigned environments"));
+            Assert.Equal("DTAP chain", Node("Sandbox").Parent.Text);
+            Assert.Equal("DTAP chain", SavedChainOf(SandboxId));
+        }
+
+        [Fact]
+        public void ExpansionAndSelectionSurviveAReload()
+        {
+            Form = Harness.StartMainForm(Watcher);
+            Node("Main DTAP").Collapse();
+            Select("Finance Development");
+            var before = Node("Finance Development");
+
+            Harness.Call(Form, "RefreshData");
+            Harness.Pump(() => Node("Finance Development") != before && Tree.SelectedNode != null);
+
+            Assert.False(Node("Main DTAP").Expanded);
+            Assert.True(Node("Finance DTAP").Expanded);
+            Assert.Equal("Finance Development", Tree.SelectedNode.Text);
+        }
     }
 }
