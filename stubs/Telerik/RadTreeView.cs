@@ -287,6 +287,11 @@ namespace Telerik.WinControls.UI
                 return false;
             }
             EndEdit();
+            // The node being edited is the selected one, so the buttons act on what is edited.
+            if (_selected != node)
+            {
+                SelectedNode = node;
+            }
             for (var parent = node.Parent; parent != null; parent = parent.Parent)
             {
                 parent.Expanded = true;

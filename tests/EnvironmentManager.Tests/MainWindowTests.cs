@@ -120,6 +120,7 @@ namespace EnvironmentManager.Tests
             Tree.EndEdit();
             Harness.Pump();
             Assert.Contains("Name=\"DTAP chain\"", Saved);
+            Assert.Equal("DTAP chain", Tree.SelectedNode.Text);
 
             Click("ButtonCreateDtapChainClick");
             Assert.Equal("DTAP chain (1)", Tree.ActiveEditor.Value);
