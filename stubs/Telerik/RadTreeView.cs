@@ -264,14 +264,6 @@ namespace Telerik.WinControls.UI
             return FinishEdit(false);
         }
 
-        /// <summary>
-        /// Closes the open edit as Escape does: the text stays, Edited reports Canceled.
-        /// </summary>
-        public void CancelEdit()
-        {
-            FinishEdit(true);
-        }
-
         public void BeginInit()
         {
         }
