@@ -65,8 +65,6 @@ namespace EnvironmentManager.Tests
         {
             FreshShare();
             if (prepareShare != null) prepareShare(Share);
-            // The program's async handlers resume on the UI thread, as under Application.Run.
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             AMSplashScreen.ShowSplashScreen();
             var form = new MainForm();
             form.Show();

@@ -20,6 +20,9 @@ namespace AutomationMachine.UI.Common
 
         public static void ShowSplashScreen()
         {
+            // Mono shares one context control per process, made by the first thread that asks for it:
+            // made here, the caller's awaits resume on its own thread and not on the splash thread.
+            new WindowsFormsSynchronizationContext();
             // The text is drawn here: libgdiplus text calls are not safe on two threads at once,
             // so the splash thread only paints this picture and this call returns once it shows.
             var picture = new Bitmap(420, 200);
