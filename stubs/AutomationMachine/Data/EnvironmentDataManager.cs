@@ -200,7 +200,7 @@ namespace AutomationMachine.Data
 
         public void TryGetLicense()
         {
-            throw new AmLicenseException("No valid Automation Machine licence was found: this installation cannot verify licences.");
+            throw new AmLicenseException("No valid licence was found: this installation cannot verify licences.");
         }
 
         public string ReadLicense()
@@ -281,7 +281,7 @@ namespace AutomationMachine.Data
         {
             lock (FileLock)
             {
-                var root = new XElement("AutomationMachine",
+                var root = new XElement("Environments",
                     Environments.Select(e => new XElement("Environment",
                         new XAttribute("Id", e.Id),
                         new XAttribute("Name", e.Name ?? ""),

@@ -31,7 +31,7 @@ namespace AutomationMachine.UI.Common
             using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
             {
                 graphics.Clear(AMColors.Color1());
-                graphics.DrawString("Automation Machine\nEnvironment Manager\n\nLoading...", font, Brushes.White, new RectangleF(0, 0, 420, 200), format);
+                graphics.DrawString("Environment Manager\n\nLoading...", font, Brushes.White, new RectangleF(0, 0, 420, 200), format);
             }
 
             _closeRequested = false;
@@ -41,7 +41,7 @@ namespace AutomationMachine.UI.Common
                 var form = new Form
                 {
                     Name = "SplashScreen",
-                    Text = "Automation Machine",
+                    Text = "Environment Manager",
                     FormBorderStyle = FormBorderStyle.None,
                     StartPosition = FormStartPosition.CenterScreen,
                     ShowInTaskbar = false,
