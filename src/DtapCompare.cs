@@ -307,10 +307,11 @@ namespace EnvironmentManager
                     // The item is absent from the other tree. A gray placeholder is added under
                     // the matching parent so the rows of both trees stay aligned. If the parent
                     // has no match either, nothing is inserted here; the parent itself was already
-                    // handled as missing higher up.
+                    // handled as missing higher up. A root item has no parent, so nothing is
+                    // inserted for it either.
                     var nodeParent = item.Parent;
                     var node = treeViewDest.FindNodes(
-                        n => n.Tag != null && nodeParent.Tag != null &&
+                        n => n.Tag != null && nodeParent != null && nodeParent.Tag != null &&
                              ((AMMenuItem) n.Tag).IdentificationKey ==
                              ((AMMenuItem) nodeParent.Tag).IdentificationKey &&
                              ((AMMenuItem) n.Tag).ContentType == ((AMMenuItem) nodeParent.Tag).ContentType &&

@@ -567,15 +567,21 @@ namespace EnvironmentManager
                         if (dialog.ShowDialog(this) == DialogResult.OK)
                         {
                             EditPanelControlsEnabled(false);
-                            await Task.Run(() =>
+                            try
                             {
-                                _manager.CopyEnvironmentFiles(selectedTemplateEnvironment.Id, dialog.EnvironmentCopy);
-                            });
-                            // The copy is added to the chosen chain only after its files exist,
-                            // and that chain is then saved.
-                            dialog.SelectedChain.Environments.Add(dialog.EnvironmentCopy);
-                            _manager.EditDtapChain(dialog.SelectedChain.Id);
-                            EditPanelControlsEnabled(true);
+                                await Task.Run(() =>
+                                {
+                                    _manager.CopyEnvironmentFiles(selectedTemplateEnvironment.Id, dialog.EnvironmentCopy);
+                                });
+                                // The copy is added to the chosen chain only after its files exist,
+                                // and that chain is then saved.
+                                dialog.SelectedChain.Environments.Add(dialog.EnvironmentCopy);
+                                _manager.EditDtapChain(dialog.SelectedChain.Id);
+                            }
+                            finally
+                            {
+                                EditPanelControlsEnabled(true);
+                            }
                             await BroadcastUpdate(Guid.Empty, Guid.Empty);
                         }
                     }

@@ -228,6 +228,12 @@ namespace EnvironmentManager.Tests
                 Find<RadButton>(dialog, "buttonOk").PerformClick();
             };
             Select("Test");
+            var files = Path.Combine(Harness.Share, TestId);
+            Directory.Move(files, files + ".away");
+            Click("ButtonCopyClick");
+            Harness.Pump(() => Watcher.Last.Contains("were not found"));
+            Assert.True(Tree.Enabled);
+            Directory.Move(files + ".away", files);
             Click("ButtonCopyClick");
             Harness.Pump(() => Node("Finance Test") != null);
 
