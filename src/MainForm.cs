@@ -993,10 +993,12 @@ namespace EnvironmentManager
                 }
                 if (sourceEnvironment.Version == target.Version)
                 {
-                    var dtapCompare = new DtapCompare(sourceEnvironment, target, environments);
-                    if (dtapCompare.ShowDialog() == DialogResult.OK)
+                    using (var dtapCompare = new DtapCompare(sourceEnvironment, target, environments))
                     {
-                        DisableCompare();
+                        if (dtapCompare.ShowDialog() == DialogResult.OK)
+                        {
+                            DisableCompare();
+                        }
                     }
                 }
                 else
@@ -1627,15 +1629,16 @@ namespace EnvironmentManager
                     }
                     var parentChain = treeViewDtap.SelectedNode.Parent.Tag as UIDtapChain;
 
-                    // ReadFields writes into the bound Environment itself, before it is validated.
-                    ReadFields(modifiedEnvironment);
-                    var environment = modifiedEnvironment;
+                    // The fields are validated on a copy; only a save writes them into the bound Environment.
+                    var environment = new Environment { Id = modifiedEnvironment.Id };
+                    ReadFields(environment);
                     _manager.ValidateEnvironment(environment, false);
                     // CanChangeType with false returns false for a type clash, which shows as a
                     // tooltip. An exception is shown as a warning, and both outcomes block the
                     // save.
                     if (ValidateEnvironmentType(environment, parentChain))
                     {
+                        ReadFields(modifiedEnvironment);
                         treeViewDtap.BeginUpdate();
                         _manager.EditEnvironment(environment.Id);
                         treeViewDtap.EndUpdate();
@@ -1856,7 +1859,7 @@ namespace EnvironmentManager
                 ShowWarningToolTip("Please use the following pattern for the username: DomainName\\Username", this.textBoxLogin, 20);
                 return;
             }
-            toolTipEditAddValidation.Hide(this.textBoxEnvName);
+            toolTipEditAddValidation.Hide(this.textBoxLogin);
             this.buttonSaveOk.Enabled = true;
         }
 

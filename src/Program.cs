@@ -26,19 +26,21 @@ namespace EnvironmentManager
             try
             {
                 // The central path must be configured before the application can start.
-                RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default);
                 string keyPath = "SOFTWARE\\Automation Machine";
-                RegistryKey amKey = baseKey.OpenSubKey(keyPath);
-                // OpenSubKey returns null for a missing key; throwing routes it to the same
-                // fatal-error dialog.
-                if (amKey == null)
+                using (RegistryKey baseKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Default))
+                using (RegistryKey amKey = baseKey.OpenSubKey(keyPath))
                 {
-                    throw new Exception("Unable to open Fabrikam AM registry key, make sure that HKEY_LOCAL_MACHINE\\" + keyPath + " exists");
-                }
+                    // OpenSubKey returns null for a missing key; throwing routes it to the same
+                    // fatal-error dialog.
+                    if (amKey == null)
+                    {
+                        throw new Exception("Unable to open Fabrikam AM registry key, make sure that HKEY_LOCAL_MACHINE\\" + keyPath + " exists");
+                    }
 
-                if (amKey.GetValue("AMCentralPath") == null)
-                {
-                    throw new Exception("AMCentralPath registry value was not found in HKEY_LOCAL_MACHINE\\" + keyPath);
+                    if (amKey.GetValue("AMCentralPath") == null)
+                    {
+                        throw new Exception("AMCentralPath registry value was not found in HKEY_LOCAL_MACHINE\\" + keyPath);
+                    }
                 }
 
                 // SetCompatibleTextRenderingDefault throws once any window exists, so these calls

@@ -190,6 +190,8 @@ namespace EnvironmentManager.Tests
             Click("buttonSaveOk_Click");
 
             Assert.False(Field<RadButton>("buttonSaveOk").Enabled);
+            Click("buttonCancel_Click");
+            Assert.Equal(AutomationMachine.Data.EnvironmentType.Testing, ((AutomationMachine.Data.Environment)Tree.SelectedNode.Tag).Type);
             Assert.Contains("Name=\"Test\" Prefix=\"TST\" Description=\"Edited\" Type=\"Testing\"", Saved);
         }
 
