@@ -21,18 +21,18 @@ namespace EnvironmentManager
             this.treeViewDtap = new Telerik.WinControls.UI.RadTreeView();
             this.splitPanel2 = new Telerik.WinControls.UI.SplitPanel();
             this.panelEditAdd = new Telerik.WinControls.UI.RadPanel();
-            this.label1 = new Telerik.WinControls.UI.RadLabel();
+            this.labelName = new Telerik.WinControls.UI.RadLabel();
             this.textBoxEnvName = new Telerik.WinControls.UI.RadTextBox();
-            this.radLabel3 = new Telerik.WinControls.UI.RadLabel();
+            this.labelPrefix = new Telerik.WinControls.UI.RadLabel();
             this.textBoxPrefix = new Telerik.WinControls.UI.RadTextBox();
-            this.label5 = new Telerik.WinControls.UI.RadLabel();
+            this.labelType = new Telerik.WinControls.UI.RadLabel();
             this.comboBoxType = new Telerik.WinControls.UI.RadDropDownList();
-            this.labelEvnTemplate = new Telerik.WinControls.UI.RadLabel();
+            this.labelEnvTemplate = new Telerik.WinControls.UI.RadLabel();
             this.dropDownEnvTemplate = new Telerik.WinControls.UI.RadDropDownList();
             this.labelServAcc = new Telerik.WinControls.UI.RadLabel();
             this.textBoxLogin = new Telerik.WinControls.UI.RadTextBox();
             this.textBoxPassword = new Telerik.WinControls.UI.RadTextBox();
-            this.label4 = new Telerik.WinControls.UI.RadLabel();
+            this.labelDescription = new Telerik.WinControls.UI.RadLabel();
             this.textBoxDescription = new Telerik.WinControls.UI.RadTextBox();
             this.buttonSaveOk = new Telerik.WinControls.UI.RadButton();
             this.buttonCancel = new Telerik.WinControls.UI.RadButton();
@@ -70,18 +70,18 @@ namespace EnvironmentManager
             this.splitPanel2.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.panelEditAdd)).BeginInit();
             this.panelEditAdd.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.label1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelName)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxEnvName)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radLabel3)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelPrefix)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxPrefix)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.label5)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelType)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.comboBoxType)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.labelEvnTemplate)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelEnvTemplate)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.dropDownEnvTemplate)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.labelServAcc)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxLogin)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxPassword)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.label4)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelDescription)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxDescription)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonSaveOk)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonCancel)).BeginInit();
@@ -189,18 +189,18 @@ namespace EnvironmentManager
             // 
             // panelEditAdd
             // 
-            this.panelEditAdd.Controls.Add(this.label1);
+            this.panelEditAdd.Controls.Add(this.labelName);
             this.panelEditAdd.Controls.Add(this.textBoxEnvName);
-            this.panelEditAdd.Controls.Add(this.radLabel3);
+            this.panelEditAdd.Controls.Add(this.labelPrefix);
             this.panelEditAdd.Controls.Add(this.textBoxPrefix);
-            this.panelEditAdd.Controls.Add(this.label5);
+            this.panelEditAdd.Controls.Add(this.labelType);
             this.panelEditAdd.Controls.Add(this.comboBoxType);
-            this.panelEditAdd.Controls.Add(this.labelEvnTemplate);
+            this.panelEditAdd.Controls.Add(this.labelEnvTemplate);
             this.panelEditAdd.Controls.Add(this.dropDownEnvTemplate);
             this.panelEditAdd.Controls.Add(this.labelServAcc);
             this.panelEditAdd.Controls.Add(this.textBoxLogin);
             this.panelEditAdd.Controls.Add(this.textBoxPassword);
-            this.panelEditAdd.Controls.Add(this.label4);
+            this.panelEditAdd.Controls.Add(this.labelDescription);
             this.panelEditAdd.Controls.Add(this.textBoxDescription);
             this.panelEditAdd.Controls.Add(this.buttonSaveOk);
             this.panelEditAdd.Controls.Add(this.buttonCancel);
@@ -210,12 +210,12 @@ namespace EnvironmentManager
             this.panelEditAdd.TabIndex = 2;
             this.panelEditAdd.Visible = false;
             // 
-            // label1
+            // labelName
             // 
-            this.label1.Location = new System.Drawing.Point(5, 1);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(200, 18);
-            this.label1.Text = "Name:";
+            this.labelName.Location = new System.Drawing.Point(5, 1);
+            this.labelName.Name = "labelName";
+            this.labelName.Size = new System.Drawing.Size(200, 18);
+            this.labelName.Text = "Name:";
             // 
             // textBoxEnvName
             // 
@@ -225,13 +225,13 @@ namespace EnvironmentManager
             this.textBoxEnvName.TabIndex = 1;
             this.textBoxEnvName.TextChanged += new System.EventHandler(this.textBoxEnvName_TextChanged);
             // 
-            // radLabel3
+            // labelPrefix
             // 
-            this.radLabel3.Location = new System.Drawing.Point(5, 49);
-            this.radLabel3.Name = "radLabel3";
-            this.radLabel3.Size = new System.Drawing.Size(200, 18);
-            this.radLabel3.TabIndex = 2;
-            this.radLabel3.Text = "Prefix:";
+            this.labelPrefix.Location = new System.Drawing.Point(5, 49);
+            this.labelPrefix.Name = "labelPrefix";
+            this.labelPrefix.Size = new System.Drawing.Size(200, 18);
+            this.labelPrefix.TabIndex = 2;
+            this.labelPrefix.Text = "Prefix:";
             // 
             // textBoxPrefix
             // 
@@ -241,13 +241,13 @@ namespace EnvironmentManager
             this.textBoxPrefix.TabIndex = 3;
             this.textBoxPrefix.TextChanged += new System.EventHandler(this.textBoxPrefix_TextChanged);
             // 
-            // label5
+            // labelType
             // 
-            this.label5.Location = new System.Drawing.Point(5, 97);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(200, 18);
-            this.label5.TabIndex = 4;
-            this.label5.Text = "Type:";
+            this.labelType.Location = new System.Drawing.Point(5, 97);
+            this.labelType.Name = "labelType";
+            this.labelType.Size = new System.Drawing.Size(200, 18);
+            this.labelType.TabIndex = 4;
+            this.labelType.Text = "Type:";
             // 
             // comboBoxType
             // 
@@ -258,13 +258,13 @@ namespace EnvironmentManager
             this.comboBoxType.TabIndex = 5;
             this.comboBoxType.SelectedIndexChanged += new Telerik.WinControls.UI.Data.PositionChangedEventHandler(this.comboBoxType_SelectedIndexChanged);
             // 
-            // labelEvnTemplate
+            // labelEnvTemplate
             // 
-            this.labelEvnTemplate.Location = new System.Drawing.Point(5, 145);
-            this.labelEvnTemplate.Name = "labelEvnTemplate";
-            this.labelEvnTemplate.Size = new System.Drawing.Size(200, 18);
-            this.labelEvnTemplate.TabIndex = 6;
-            this.labelEvnTemplate.Text = "Template:";
+            this.labelEnvTemplate.Location = new System.Drawing.Point(5, 145);
+            this.labelEnvTemplate.Name = "labelEnvTemplate";
+            this.labelEnvTemplate.Size = new System.Drawing.Size(200, 18);
+            this.labelEnvTemplate.TabIndex = 6;
+            this.labelEnvTemplate.Text = "Template:";
             // 
             // dropDownEnvTemplate
             // 
@@ -297,13 +297,13 @@ namespace EnvironmentManager
             this.textBoxPassword.Size = new System.Drawing.Size(191, 20);
             this.textBoxPassword.TabIndex = 10;
             // 
-            // label4
+            // labelDescription
             // 
-            this.label4.Location = new System.Drawing.Point(5, 241);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(200, 18);
-            this.label4.TabIndex = 11;
-            this.label4.Text = "Description:";
+            this.labelDescription.Location = new System.Drawing.Point(5, 241);
+            this.labelDescription.Name = "labelDescription";
+            this.labelDescription.Size = new System.Drawing.Size(200, 18);
+            this.labelDescription.TabIndex = 11;
+            this.labelDescription.Text = "Description:";
             // 
             // textBoxDescription
             // 
@@ -559,18 +559,18 @@ namespace EnvironmentManager
             ((System.ComponentModel.ISupportInitialize)(this.panelEditAdd)).EndInit();
             this.panelEditAdd.ResumeLayout(false);
             this.panelEditAdd.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.label1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelName)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxEnvName)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.radLabel3)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelPrefix)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxPrefix)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.label5)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelType)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.comboBoxType)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.labelEvnTemplate)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelEnvTemplate)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.dropDownEnvTemplate)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.labelServAcc)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxLogin)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxPassword)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.label4)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.labelDescription)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.textBoxDescription)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonSaveOk)).EndInit();
             ((System.ComponentModel.ISupportInitialize)(this.buttonCancel)).EndInit();

@@ -58,7 +58,7 @@ namespace EnvironmentManager
             LoadData();
             SetEnvironmentViewComponentVisibility(false);
             topMenuButtonHelp.Image = GlobalResources.help;
-            topMenuButtonHelp.Click += button1_Click;
+            topMenuButtonHelp.Click += topMenuButtonHelp_Click;
             topMenuButtonOptions.Image = GlobalResources.options;
             topMenuButtonOptions.Click += settingsButton_Click;
             _helpMenu = HelpPopoutMenu.GetHelpPopoutMenu(topMenuButtonHelp, this);
@@ -347,7 +347,7 @@ namespace EnvironmentManager
             labelServAcc.Location = new Point(5, 193);
             textBoxLogin.Location = new Point(7, 214);
             textBoxPassword.Location = new Point(212, 214);
-            label4.Location = new Point(5, 241);
+            labelDescription.Location = new Point(5, 241);
             textBoxDescription.Location = new Point(7, 262);
              textBoxDescription.Size = new Size(396,44);
              
@@ -375,7 +375,7 @@ namespace EnvironmentManager
                 panelTopButtons.Enabled = false;
                 panelEditAdd.Visible = true;
                 buttonSaveOk.Text = "Add";
-                labelEvnTemplate.Visible = true;
+                labelEnvTemplate.Visible = true;
                 dropDownEnvTemplate.Visible = true;
 
                 toolTipEditAddValidation.Active = true;
@@ -408,17 +408,17 @@ namespace EnvironmentManager
                     panelEditAdd.Visible = true;
                     panelTopButtons.Enabled = false;
                     buttonSaveOk.Text = "Save";
-                    labelEvnTemplate.Visible = false;
+                    labelEnvTemplate.Visible = false;
                     dropDownEnvTemplate.Visible = false;
                     _createNewToggle = false;
                     labelServAcc.Location = new Point(5, 193);
                     textBoxLogin.Location = new Point(7, 214);
-                    label4.Location = labelServAcc.Location;
+                    labelDescription.Location = labelServAcc.Location;
                     textBoxDescription.Location = textBoxLogin.Location;
                     textBoxDescription.Height = 80;
                     // With the template row hidden in edit mode, the service-account row and the
                     // description move up to take its place.
-                    labelServAcc.Location = labelEvnTemplate.Location;
+                    labelServAcc.Location = labelEnvTemplate.Location;
                     textBoxLogin.Location = new Point(textBoxLogin.Location.X, dropDownEnvTemplate.Location.Y);
                     textBoxPassword.Location = new Point(textBoxPassword.Location.X, dropDownEnvTemplate.Location.Y);
 
@@ -944,7 +944,7 @@ namespace EnvironmentManager
         /// <summary>
         /// Click event handler of the Help button
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void topMenuButtonHelp_Click(object sender, EventArgs e)
         {
             _helpMenu.Show(this);
         }
@@ -1569,10 +1569,9 @@ namespace EnvironmentManager
                     {
                         treeViewDtap.BeginUpdate();
                         EditPanelControlsEnabled(false);
-                        var selectedTemplateEnvironmentId = templateEnvironment.Id;
                         await Task.Run(() =>
                         {
-                            _manager.CopyEnvironmentFiles(selectedTemplateEnvironmentId, environmentNew);
+                            _manager.CopyEnvironmentFiles(templateEnvironment.Id, environmentNew);
                         });
                         
                         if (parentDtap != null)
@@ -1662,13 +1661,13 @@ namespace EnvironmentManager
         /// Disables the tree as well, so the selection cannot change while files are copied.
         /// Re-enabling always sets the text to "Save".
         /// </summary>
-        private void EditPanelControlsEnabled(bool enbaled)
+        private void EditPanelControlsEnabled(bool enabled)
         {
-            panelEditAdd.Enabled = enbaled;
-            treeViewDtap.Enabled = enbaled;
-            buttonSaveOk.Text = enbaled ? @"Save" : @"Creating...";
-            buttonSaveOk.Enabled = enbaled;
-            buttonCancel.Enabled = enbaled;
+            panelEditAdd.Enabled = enabled;
+            treeViewDtap.Enabled = enabled;
+            buttonSaveOk.Text = enabled ? @"Save" : @"Creating...";
+            buttonSaveOk.Enabled = enabled;
+            buttonCancel.Enabled = enabled;
         }
 
         private void ReadFields(Environment modifiedEnvironment)
@@ -1943,16 +1942,16 @@ namespace EnvironmentManager
         private RadDropDownList comboBoxType;
         private RadTextBox textBoxDescription;
         private RadTextBox textBoxEnvName;
-        private RadLabel radLabel3;
+        private RadLabel labelPrefix;
         private RadLabel labelServAcc;
-        private RadLabel label5;
-        private RadLabel label4;
-        private RadLabel label1;
+        private RadLabel labelType;
+        private RadLabel labelDescription;
+        private RadLabel labelName;
         private RadButton buttonCancel;
         private RadButton buttonSaveOk;
         private System.Windows.Forms.ToolTip toolTipEditAddValidation;
         private RadDropDownList dropDownEnvTemplate;
-        private RadLabel labelEvnTemplate;
+        private RadLabel labelEnvTemplate;
         private RadButton buttonCompare;
         private TopMenuButton topMenuButtonOptions;
         private TopMenuButton topMenuButtonHelp;
