@@ -86,7 +86,7 @@ namespace EnvironmentManager
             // The selection is matched by reference, so the passed environment must be one of the
             // instances in _environments; otherwise nothing is selected.
             DropDownListDestEnvironment.SelectedItem =
-                DropDownListDestEnvironment.Items.FirstOrDefault(itm => itm.Value == (object)_destinationEnvironment);
+                DropDownListDestEnvironment.Items.FirstOrDefault(itm => itm.Value == _destinationEnvironment);
             DropDownListDestEnvironment.EndUpdate();
 
             dropDownListSourceEnvironment.BeginUpdate();
@@ -94,7 +94,7 @@ namespace EnvironmentManager
             dropDownListSourceEnvironment.VisualListItemFormatting +=
                 DropDownListEnvironmentOnVisualListItemFormatting;
             dropDownListSourceEnvironment.SelectedItem =
-                dropDownListSourceEnvironment.Items.FirstOrDefault(itm => itm.Value == (object)_sourceEnvironment);
+                dropDownListSourceEnvironment.Items.FirstOrDefault(itm => itm.Value == _sourceEnvironment);
             dropDownListSourceEnvironment.EndUpdate();
 
             TreeViewSource.BeginUpdate();
@@ -114,8 +114,8 @@ namespace EnvironmentManager
         private void DropDownListEnvironmentOnVisualListItemFormatting(object sender,
             VisualItemFormattingEventArgs args)
         {
-            var data = (Environment)args.VisualItem.Data.DataBoundItem;
-            switch (data.Type)
+            var environment = (Environment)args.VisualItem.Data.DataBoundItem;
+            switch (environment.Type)
             {
                 case EnvironmentType.Development:
                     args.VisualItem.Image = Resources.development;
@@ -155,13 +155,13 @@ namespace EnvironmentManager
                 UIDataController.Controller.EnvironmentId = guid;
                 var result = mnuReader.CreateRootMenu();
                 // The dashboard, media and UTL root menus are left out of the comparison.
-                var enumerable = result.Items.Where(
+                var rootMenus = result.Items.Where(
                     itm =>
                         itm.IdentificationKey != "DashboardRootMenu" &&
                         itm.IdentificationKey != "MediaRootMenu" &&
                         itm.IdentificationKey != "UTLRootMenu");
 
-                EnvironmentTreeDrafter.AddNodes(enumerable.ToList(), treeView);
+                EnvironmentTreeDrafter.AddNodes(rootMenus.ToList(), treeView);
             }
 
             RemoveImagesFromTree(treeView.Nodes);
@@ -269,16 +269,14 @@ namespace EnvironmentManager
                 // they are skipped.
                 if (item.ForeColor == _missingNodeColor || item.ForeColor == _nonMissingNodeColor) continue;
 
-                var searchNode = item;
-
                 var destinationNode =
-                    treeViewDest.FindNodes(n => n.Tag != null && searchNode.Tag != null &&
+                    treeViewDest.FindNodes(n => n.Tag != null && item.Tag != null &&
                                                 ((AMMenuItem) n.Tag).IdentificationKey ==
-                                                ((AMMenuItem) searchNode.Tag).IdentificationKey &&
+                                                ((AMMenuItem) item.Tag).IdentificationKey &&
                                                 ((AMMenuItem) n.Tag).ContentType ==
-                                                ((AMMenuItem) searchNode.Tag).ContentType &&
+                                                ((AMMenuItem) item.Tag).ContentType &&
                                                 ((AMMenuItem) n.Tag).Title ==
-                                                ((AMMenuItem) searchNode.Tag).Title).FirstOrDefault();
+                                                ((AMMenuItem) item.Tag).Title).FirstOrDefault();
 
                 if (destinationNode != null)
                 {

@@ -9,7 +9,7 @@ namespace EnvironmentManager.Dtap_compare
 {
     public partial class LegendControl : UserControl
     {
-        private int _mWidest;
+        private int _widest;
         private bool _dropDownShown;
 
         private IContainer components;
@@ -34,9 +34,9 @@ namespace EnvironmentManager.Dtap_compare
             legendDropDownList.PopupClosing += LegendDropDownListOnPopupClosing;
         }
 
-        public void SetUpLegendDisplay(List<DataItem> dataItem)
+        public void SetUpLegendDisplay(List<DataItem> dataItems)
         {
-            legendDropDownList.DataSource = dataItem;
+            legendDropDownList.DataSource = dataItems;
             // Cleared so no entry starts selected after binding.
             legendDropDownList.SelectedItem = null;
         }
@@ -51,13 +51,13 @@ namespace EnvironmentManager.Dtap_compare
         {
             // The list is never narrower than the control; each row needs its image, its text
             // and a small margin.
-            _mWidest = legendDropDownList.Width;
+            _widest = legendDropDownList.Width;
             foreach (RadListDataItem item in legendDropDownList.Items)
             {
                 var dataItem = (DataItem)item.DataBoundItem;
-                _mWidest = System.Math.Max(_mWidest, dataItem.Image.Width + TextRenderer.MeasureText(dataItem.Text, legendDropDownList.Font).Width + 12);
+                _widest = System.Math.Max(_widest, dataItem.Image.Width + TextRenderer.MeasureText(dataItem.Text, legendDropDownList.Font).Width + 12);
             }
-            legendDropDownList.DropDownWidth = _mWidest;
+            legendDropDownList.DropDownWidth = _widest;
         }
 
         private void LegendDropDownListOnVisualListItemFormatting(object sender, VisualItemFormattingEventArgs args)
